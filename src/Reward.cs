@@ -1,0 +1,11 @@
+using System;
+
+
+/// <summary>
+/// Event data for a granted reward: its type and amount.
+/// </summary>
+public class Reward : EventArgs
+{
+    public string Type { get; set; }
+    public double Amount { get; set; }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Stage3
+{
+    /// <summary>
+    /// Makes the player walk whenever the player runs into this wall.
+    /// </summary>
+    public class LeftWall : MonoBehaviour
+    {
+
+        [SerializeField]
+        private GameObject player;
+        private CharlieOnBall playerScript;
+        // Start is called before the first frame update
+        void Start()
+        {
+            // The serialized player must carry CharlieOnBall, or PlayerWalk fails on a null
+            // reference.
+            playerScript = player.GetComponent<CharlieOnBall>();
+        }
+
+        //khi cham thi dung tuong nguoc lai
+        private void OnCollisionEnter2D(Collision2D target)
+        {
+            if (target.gameObject.tag == "Player")
+            {
+                playerScript.PlayerWalk();
+            }
+        }
+    }
+}
