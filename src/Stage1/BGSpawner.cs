@@ -73,7 +73,7 @@ namespace Stage1
 							float calculos = totalDistance - numberByPassDistance - numberCollected;
 
 
-							if (gameMode == Mode.Stage1) {
+							if (gameMode == Mode.Classic) {
 								string tempStr = "distance" + calculos + "0";
 
 								distanceSprite.sprite = Resources.Load<Sprite> ("Distance/" + tempStr);
@@ -85,7 +85,7 @@ namespace Stage1
 
 							// At zero remaining, the goal box is placed half its collider size
 							// right of and above the distance marker.
-							if (calculos == 0 && gameMode == Mode.Stage1) {
+							if (calculos == 0 && gameMode == Mode.Classic) {
 
 								Debug.Log ("Create Box");
 

@@ -134,7 +134,7 @@ namespace Stage1
                 // Worked example: with 10 total, i = 2 and 3 backgrounds already collected, this
                 // background shows 10 - 2 - 3 = 5.
                 float distanceToRender = totalDistance - i - numberBGAlreadyTouch;
-                if (gameMode == Mode.Challenge)
+                if (gameMode == Mode.Classic)
                 {
                     // The float prints with no decimals for whole values, so 5 becomes
                     // "distance50"; the sprite files must follow that naming.
@@ -149,7 +149,7 @@ namespace Stage1
                 // Uses <= 0 so the finish column is still placed when collected backgrounds push
                 // the value past zero; each background at or below zero moves it again, and the
                 // last one wins.
-                if (distanceToRender <= 0 && gameMode == Mode.Challenge)
+                if (distanceToRender <= 0 && gameMode == Mode.Classic)
                 {
                     // render cột đích tại background có distance bằng 0(hiển thị số 0 trên đỉnh cột).
                     GameObject destinyCol = GameObject.FindGameObjectWithTag("Destiny Box");

@@ -67,7 +67,7 @@ namespace Stage2
                             // Worked example: with 5 collected, this gives 10 - 2 - 5 = 3, so it
                             // loads "distance30".
                             float distanceToRender = totalDistance - numberByPassDistance - numberBGCollected;
-                            if (gameMode == Mode.Challenge)
+                            if (gameMode == Mode.Classic)
                             {
                                 string path = "distance" + (distanceToRender) + "0";
                                 spriteRenderer.sprite = Resources.Load<Sprite>("Distance/" + path);
@@ -78,7 +78,7 @@ namespace Stage2
                             }
                             // Exact zero is needed here, so the stand column is placed only once,
                             // on the background that shows 0.
-                            if ((distanceToRender) == 0 && gameMode == Mode.Challenge)
+                            if ((distanceToRender) == 0 && gameMode == Mode.Classic)
                             {
                                 // render stand column
                                 Vector3 posDestinyStand = distance.transform.position;

@@ -122,7 +122,7 @@ namespace Stage2
                 }
                 int totalDistance = 10;
                 float distanceToRender = totalDistance - i - numberBGAlreadyTouch;
-                if (gameMode == Mode.Challenge)
+                if (gameMode == Mode.Classic)
                 {
                     string path = "distance" + distanceToRender + "0";
                     distanceSprite.sprite = Resources.Load<Sprite>("Distance/" + path);
@@ -134,7 +134,7 @@ namespace Stage2
 
                 // Exact zero here, unlike Stage 1, so if collected backgrounds skip past zero the
                 // column is not moved.
-                if (distanceToRender == 0 && gameMode == Mode.Challenge)
+                if (distanceToRender == 0 && gameMode == Mode.Classic)
                 {
                     // render cột đích tại background có distance bằng 0(hiển thị số 0 trên đỉnh cột).
                     GameObject destinyCol = GameObject.FindGameObjectWithTag("Destiny Box");

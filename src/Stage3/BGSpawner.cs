@@ -72,20 +72,20 @@ namespace Stage3
                             // collected. For example, with 5 collected it is 3, and the sprite
                             // loaded is "distance30".
                             float currentDistance = totalDistance - numberByPassDistance - collected;
-                            if(gameMode == Mode.Walk)
+                            if(gameMode == Mode.Classic)
                             {
                                 string spriteName = "distance" + currentDistance.ToString() + "0";
                                 sprRenderer.sprite = Resources.Load<Sprite>("Distance/" + spriteName);
                             }
                             else
                             {
-                                // In non-Walk modes the marker is hidden and no goal is placed.
+                                // In other modes the marker is hidden and no goal is placed.
                                 distance.SetActive(false);
                             }
                             Debug.Log(gameMode.ToString() + " " + currentDistance);
                             // At 0 the goal column is placed on the marker, offset by half its
                             // collider so its corner sits on the marker.
-                            if (currentDistance == 0 && gameMode == Mode.Walk)
+                            if (currentDistance == 0 && gameMode == Mode.Classic)
                             {
                                 Debug.Log("Create Box");
                                 Vector3 posDestiny = distance.transform.position;

@@ -127,7 +127,7 @@ namespace Stage3
                 // With 3 collected, the i-th background shows 10 - i - 3. For example, 7, 6, 5 and
                 // so on.
                 float currentDistance = totalDistance - i - collected;
-                if(gameMode == Mode.Walk)
+                if(gameMode == Mode.Classic)
                 {
                     string spriteName = "distance" + currentDistance.ToString() + "0";
                     sprRenderer.sprite = Resources.Load<Sprite>("Distance/" + spriteName);
@@ -136,7 +136,7 @@ namespace Stage3
                 {
                     distance.SetActive(false);
                 }
-                if (currentDistance == 0 && gameMode == Mode.Walk)
+                if (currentDistance == 0 && gameMode == Mode.Classic)
                 {
                     GameObject destinyStandColumn = GameObject.FindGameObjectWithTag("Destiny Box");
                     Vector3 posDestiny = distance.transform.position;

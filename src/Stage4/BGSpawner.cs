@@ -83,8 +83,8 @@ namespace Stage4
                             float realDistance = totalDistance - numberByPassDistance - numberBGCollected;
 
 
-                            // Only Normal mode shows the countdown; other modes hide the sign.
-                            if (gameMode == Mode.Normal)
+                            // Only Classic mode shows the countdown; other modes hide the sign.
+                            if (gameMode == Mode.Classic)
                             {
                                 string distanceSprite = "distance" + realDistance + "0";
                                 sr.sprite = Resources.Load<Sprite>("Distance/" + distanceSprite);
@@ -97,7 +97,7 @@ namespace Stage4
 
                             // When the countdown hits 0, the goal column is moved to sit half its
                             // width past the sign, at a fixed height.
-                            if (realDistance == 0 && gameMode == Mode.Normal) {
+                            if (realDistance == 0 && gameMode == Mode.Classic) {
                                 Vector3 destinyStandColumnPosition = distance.transform.position;
                                 destinyStandColumnPosition.x += destinyStandColumn.GetComponent<BoxCollider2D>().size.x / 2;
                                 destinyStandColumnPosition.y = -3.2f;

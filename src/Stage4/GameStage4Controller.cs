@@ -144,7 +144,7 @@ namespace Stage4
                 float realDistance = totalDistance - i - numberBGCollected;
 
 
-                if (gameMode == Mode.Normal)
+                if (gameMode == Mode.Classic)
                 {
                     string distanceSprite = "distance" + realDistance + "0";
                     sr.sprite = Resources.Load<Sprite>("Distance/" + distanceSprite);
@@ -154,7 +154,7 @@ namespace Stage4
                     distance.SetActive(false);
                 }
 
-                if (realDistance == 0 && gameMode == Mode.Normal)
+                if (realDistance == 0 && gameMode == Mode.Classic)
                 {
 
                     // The goal column is found by the "Destiny Box" tag and raised to sit on top

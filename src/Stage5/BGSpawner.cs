@@ -85,8 +85,8 @@ namespace Stage5
 
 
 
-                            // Only Normal mode shows the countdown sign.
-                            if (gameMode == Mode.Normal)
+                            // Only Classic mode shows the countdown sign.
+                            if (gameMode == Mode.Classic)
                             {
                                 string distanceSprite = "distance" + realDistance + "0";
                                 sr.sprite = Resources.Load<Sprite>("Distance/" + distanceSprite);
@@ -99,7 +99,7 @@ namespace Stage5
 
 
                             // At 0 the goal column takes the sign's x and a fixed y of -2.
-                            if (realDistance == 0 && gameMode == Mode.Normal)
+                            if (realDistance == 0 && gameMode == Mode.Classic)
                             {
 
                                 Vector3 destinyStandColumnPosition = distance.transform.position;
