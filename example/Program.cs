@@ -1,1 +1,19 @@
-System.Console.WriteLine("todo");
+using System;
+using UnityEngine.SceneManagement;
+
+// Starts the game as Unity would: registers the scenes, loads MainMenu, and plays from commands read
+// one a line from standard input.
+Scenes.Register();
+SceneManager.LoadScene(SceneName.MainMenu.ToString());
+UnityEngine.Engine.Frame(); // applies the load at the end of the frame
+UnityEngine.Engine.Frame(); // the scene's first frame: Start, then Update
+Console.WriteLine(Host.Help);
+Console.Write(Host.Screen());
+string line;
+while ((line = Console.ReadLine()) != null)
+{
+    Console.WriteLine("> " + line);
+    string wrong = Host.Run(line);
+    if (wrong != null) Console.WriteLine(wrong);
+    Console.Write(Host.Screen());
+}

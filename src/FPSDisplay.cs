@@ -24,10 +24,10 @@ public class FPSDisplay : MonoBehaviour
         style.normal.textColor = mColor;
         float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
-        // The formatted text is built here but nothing draws it.
         if (Time.timeScale != 0)
         {
             string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+            GUI.Label(rect, text, style);
         }
     }
 }

@@ -155,11 +155,10 @@ public class MainMenu : MonoBehaviour
         {
             startedGame = true;
             audioSource.PlayOneShot(chooseGame);
-            // GetChild is zero-based, so stage N animates child N, and stage equal to childCount
-            // throws.
+            // GetChild is zero-based, so stage N animates child N - 1.
             if (stage > 0 && stage <= GridStage.transform.childCount)
             {
-                GridStage.transform.GetChild(stage).GetComponent<Animator>().SetTrigger("Play");
+                GridStage.transform.GetChild(stage - 1).GetComponent<Animator>().SetTrigger("Play");
             }
 
             SceneName name;

@@ -55,6 +55,7 @@ public class SingletonGameStorage : MonoBehaviour
             audioSource = GetComponent<AudioSource>();
             instance = this;
             DontDestroyOnLoad(gameObject);
+            IsGameStartForTheFistTime();
         }
     }
     #endregion

@@ -30,8 +30,8 @@ namespace Stage1
 
         bool displayTextScore;
         /// <summary>
-        /// Grows on every OnGUI call while the label shows and is never reset, so each later "+5"
-        /// starts higher up.
+        /// Grows on every OnGUI call while the label shows, so the "+5" rises; each pickup starts it
+        /// again from the base height.
         /// </summary>
         float increaseY;
 
@@ -78,6 +78,7 @@ namespace Stage1
         {
             audioSource.PlayOneShot(gainScoreClip);
             displayTextScore = true;
+            increaseY = 0;
             StartCoroutine(HideDisplayTextScore());
         }
 

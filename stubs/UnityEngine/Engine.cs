@@ -162,7 +162,8 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<GameObject> Active() => objects.Where(go => go.activeInHierarchy).ToList();
+        /// <summary>The active objects of the scene, in the order they were made.</summary>
+        public static IEnumerable<GameObject> Active() => objects.Where(go => go.activeInHierarchy).ToList();
 
         private static IEnumerable<MonoBehaviour> Behaviours() => Active().SelectMany(go => go.components.OfType<MonoBehaviour>());
 

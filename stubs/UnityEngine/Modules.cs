@@ -14,9 +14,20 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 
+        // As in Unity, a listener that throws is logged and the others still run.
         public void Invoke()
         {
-            foreach (UnityAction call in listeners.ToArray()) call();
+            foreach (UnityAction call in listeners.ToArray())
+            {
+                try
+                {
+                    call();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e.GetType().Name + ": " + e.Message);
+                }
+            }
         }
     }
 }
