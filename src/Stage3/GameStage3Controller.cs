@@ -223,7 +223,7 @@ namespace Stage3
             {
                 // A landing within 3 s of the previous one adds a 2-point bonus. bonus counts the
                 // overlapping 3-second windows still running.
-                if (bonus > 1)
+                if (bonus > 0)
                 {
                     SingletonGameStorage.instance.score += 2;
                     audioBackground.PlayOneShot(bonusClip);
