@@ -145,6 +145,14 @@ public static partial class Scenes
         return player;
     }
 
+    /// <summary>Adds the player's script with its jump force and sounds, and any more fields.</summary>
+    private static T PlayerScript<T>(GameObject player, params (string field, object value)[] more) where T : Component =>
+        Add<T>(player, new (string, object)[]
+        {
+            ("jumpForce", 300f), ("audioSource", player.GetComponent<AudioSource>()), ("jumpClip", new AudioClip("jump")),
+            ("diedClip", new AudioClip("died")), ("winClip", new AudioClip("win")),
+        }.Concat(more).ToArray());
+
     private static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };

@@ -11,9 +11,7 @@ public static partial class Scenes
         stage.camera.AddComponent<CameraScript>();
         GameObject player = Player("Charlie", "Charlie Ride Lion", -5, -3);
         Make("Lion", player, y: -0.5f, tag: "Lion").AddComponent<Animator>();
-        Add<PlayerRideLion>(player, ("jumpForce", 300f), ("audioSource", player.GetComponent<AudioSource>()),
-            ("jumpClip", new AudioClip("jump")), ("diedClip", new AudioClip("died")), ("winClip", new AudioClip("win")),
-            ("gainScoreClip", new AudioClip("gainScore")));
+        PlayerScript<PlayerRideLion>(player, ("gainScoreClip", new AudioClip("gainScore")));
 
         GameObject[] fires = Enumerable.Range(1, 3).Select(i =>
         {

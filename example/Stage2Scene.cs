@@ -10,8 +10,7 @@ public static partial class Scenes
         Stage stage = Common<BGScaler, BGSpawner, BGCollector, DestinyStandColumn>("Stand Column", "destinyStandColumn");
         stage.camera.AddComponent<CameraScript>();
         GameObject player = Player("Charlie", "Charlie Jump Monkey", -5, 0);
-        Add<CharlieJumpMonkey>(player, ("jumpForce", 300f), ("audioSource", player.GetComponent<AudioSource>()),
-            ("jumpClip", new AudioClip("jump")), ("diedClip", new AudioClip("died")), ("winClip", new AudioClip("win")));
+        PlayerScript<CharlieJumpMonkey>(player);
 
         GameObject[] monkeys = Enumerable.Range(1, 4).Select(i =>
         {

@@ -9,8 +9,7 @@ public static partial class Scenes
         Stage stage = Common<BGScaler, BGSpawner, BGCollector, DestinyBox>("Destiny Box", "destinyStandColumn");
         stage.camera.AddComponent<CameraScript>();
         GameObject player = Player("Charlie", "Player", -5, 0);
-        Add<CharlieOnBall>(player, ("jumpForce", 300f), ("audioSource", player.GetComponent<AudioSource>()),
-            ("jumpClip", new AudioClip("jump")), ("diedClip", new AudioClip("died")), ("winClip", new AudioClip("win")));
+        PlayerScript<CharlieOnBall>(player);
 
         GameObject[] balls = { Ball("Ball"), Ball("Red Ball"), Ball("Blue Ball") };
         Add<BallSpawner>(Box(Make("BallSpawner", stage.camera, x: 14), 1, 10, true), ("player", player), ("fistballs", Ball("First Ball")),

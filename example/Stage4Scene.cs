@@ -12,8 +12,7 @@ public static partial class Scenes
         GameObject container = Make("Charlie Ride Horse", x: -5, y: -2);
         GameObject charlie = Player("Charlie", "Player", -5, -1);
         charlie.transform.parent = container.transform;
-        CharlieRideHorse rider = Add<CharlieRideHorse>(charlie, ("jumpForce", 300f), ("audioSource", charlie.GetComponent<AudioSource>()),
-            ("jumpClip", new AudioClip("jump")), ("diedClip", new AudioClip("died")), ("winClip", new AudioClip("win")));
+        CharlieRideHorse rider = PlayerScript<CharlieRideHorse>(charlie);
         GameObject horse = Box(Make("Horse", container, y: -1.5f, tag: "Horse"), 2, 1);
         horse.AddComponent<Animator>();
         Add<CharlieRideHorseContainer>(container, ("player", rider));

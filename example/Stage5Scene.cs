@@ -11,9 +11,7 @@ public static partial class Scenes
         Add<CameraFollowScript>(stage.camera, ("mixX", 0f), ("maxX", 1000f));
         GameObject player = Player("Charlie Hold Rope", "Player", -7, 0);
         player.AddComponent<DistanceJoint2D>();
-        Add<CharlieHoldRope>(player, ("jumpForce", 300f), ("audioSource", player.GetComponent<AudioSource>()),
-            ("jumpClip", new AudioClip("jump")), ("diedClip", new AudioClip("died")), ("winClip", new AudioClip("win")),
-            ("springClip", new AudioClip("spring")));
+        PlayerScript<CharlieHoldRope>(player, ("springClip", new AudioClip("spring")));
 
         GameObject[] ropes = Enumerable.Range(1, 4).Select(i =>
         {

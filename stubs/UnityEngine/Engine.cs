@@ -229,8 +229,8 @@ namespace UnityEngine
                 {
                     Dispose(c);
                 }
-                part.destroyed = true;
                 objects.Remove(part);
+                part.destroyed = true;
             }
             go.transform.parent = null;
         }
