@@ -19,6 +19,14 @@ public static class Host
         "          unityad ready|notready|finished|skipped|failed | interstitial fill|nofill | network on|off\n" +
         "          Names with spaces go in quotes: contact Charlie \"Fire Score\"";
 
+    /// <summary>Loads a scene as Unity does: at the end of a frame, then its first frame runs Start and Update.</summary>
+    public static void Load(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Engine.Frame();
+        Engine.Frame();
+    }
+
     /// <summary>Runs one command line; returns what was wrong with it, or null.</summary>
     public static string Run(string line)
     {

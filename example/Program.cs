@@ -1,12 +1,9 @@
 using System;
-using UnityEngine.SceneManagement;
 
 // Starts the game as Unity would: registers the scenes, loads MainMenu, and plays from commands read
 // one a line from standard input.
 Scenes.Register();
-SceneManager.LoadScene(SceneName.MainMenu.ToString());
-UnityEngine.Engine.Frame(); // applies the load at the end of the frame
-UnityEngine.Engine.Frame(); // the scene's first frame: Start, then Update
+Host.Load(SceneName.MainMenu.ToString());
 Console.WriteLine(Host.Help);
 Console.Write(Host.Screen());
 string line;

@@ -28,12 +28,7 @@ public abstract class Play : IDisposable
 
     protected static int LifeIcons => Engine.Active().Count(go => go.name.StartsWith("Life "));
 
-    protected static void Reload(string scene)
-    {
-        SceneManager.LoadScene(scene);
-        Engine.Frame();
-        Engine.Frame();
-    }
+    protected static void Reload(string scene) => Host.Load(scene);
 
     protected static void Do(params string[] commands)
     {

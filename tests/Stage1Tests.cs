@@ -7,6 +7,10 @@ public class Stage1Tests : Play
 {
     private static Animator Charlie => Get<Animator>("Charlie");
 
+    /// <summary>The collector takes the leftmost background, and the rightmost reaching the spawner places it ahead.</summary>
+    private static void CollectTheLeftAndRecycleOnTheRight(int i) =>
+        Do("contact BGCollector \"Background " + (i % 4 + 1) + "\"", "contact BGSpawner \"Background " + ((i + 3) % 4 + 1) + "\"");
+
     private static int Clones => Engine.Active().Count(go => go.name.EndsWith("Circle(Clone)"));
 
     [Fact]
@@ -111,7 +115,7 @@ public class Stage1Tests : Play
         Assert.Equal(new[] { null, "distance100", "distance90", "distance80" }, new[] { Marker(1), Marker(2), Marker(3), Marker(4) });
         for (int i = 0; i < 8; i++)
         {
-            Do("contact BGCollector \"Background " + (i % 4 + 1) + "\"", "contact BGSpawner \"Background " + ((i + 3) % 4 + 1) + "\"");
+            CollectTheLeftAndRecycleOnTheRight(i);
             Assert.Equal("distance" + (7 - i) + "0", Marker(i % 4 + 1));
         }
         Assert.Equal(8, Storage.numberBGCollected);
@@ -126,7 +130,7 @@ public class Stage1Tests : Play
         Assert.False(GameObject.Find("Background 2").transform.GetChild(0).gameObject.activeSelf);
         for (int i = 0; i < 8; i++)
         {
-            Do("contact BGCollector \"Background " + (i % 4 + 1) + "\"", "contact BGSpawner \"Background " + ((i + 3) % 4 + 1) + "\"");
+            CollectTheLeftAndRecycleOnTheRight(i);
         }
         Assert.Equal(1000, GameObject.Find("Destiny Box").transform.position.x);
     }
