@@ -27,8 +27,18 @@ public static class Host
         Engine.Frame();
     }
 
-    /// <summary>Runs one command line; returns what was wrong with it, or null.</summary>
+    /// <summary>
+    /// Runs one command line; returns what was wrong with it, or null. A scene that the command's last
+    /// frame loaded runs its first frame, as Unity first shows it after Start.
+    /// </summary>
     public static string Run(string line)
+    {
+        string wrong = Command(line);
+        if (Engine.loaded) Engine.Frame();
+        return wrong;
+    }
+
+    private static string Command(string line)
     {
         string[] words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)")
             .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToArray();
@@ -111,9 +121,36 @@ public static class Host
         }
         int lives = Engine.Active().Count(go => go.name.StartsWith("Life "));
         if (lives > 0) screen.AppendLine("  Life icons: " + lives);
+        string buttons = string.Join(" ", Engine.Active().Where(go => go.GetComponent<Button>() != null).Select(go => go.name));
+        if (buttons.Length > 0) screen.AppendLine("  buttons: " + buttons);
+        if (Camera.main is Camera camera) View(screen, camera);
         foreach ((Rect _, string label) in GUI.drawn) screen.AppendLine("  GUI: " + label);
         foreach (string log in Debug.lines) screen.AppendLine("  log: " + log);
         Debug.lines.Clear();
         return screen.ToString();
     }
+
+    /// <summary>
+    /// The camera's position, then each object in its view (by its collider's box, else its position)
+    /// that has a collider, a body or a sprite, but not those riding on the camera.
+    /// </summary>
+    private static void View(StringBuilder screen, Camera camera)
+    {
+        Vector3 at = camera.transform.position;
+        float halfWidth = camera.orthographicSize * UnityEngine.Screen.width / UnityEngine.Screen.height;
+        screen.AppendLine("  camera at " + Place(at));
+        bool Rides(Transform t) => t != null && (t == camera.transform || Rides(t.parent));
+        foreach (GameObject go in Engine.Active())
+        {
+            Collider2D collider = go.GetComponent<Collider2D>();
+            Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite;
+            if (Rides(go.transform) || (collider == null && go.GetComponent<Rigidbody2D>() == null && sprite == null)) continue;
+            float reach = (collider as BoxCollider2D)?.size.x / 2 ?? 0;
+            if (Math.Abs(go.transform.position.x - at.x) > halfWidth + reach) continue;
+            screen.AppendLine("  " + go.name + (sprite != null ? " [" + sprite.name + "]" : "") + " at " + Place(go.transform.position));
+        }
+    }
+
+    private static string Place(Vector3 position) =>
+        string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", position.x, position.y);
 }

@@ -24,6 +24,9 @@ namespace UnityEngine
         internal static long frame;
         internal static Scene activeScene;
 
+        /// <summary>Whether the last frame loaded a scene.</summary>
+        public static bool loaded { get; private set; }
+
         /// <summary>Registers a scene; its build index is the order of registration.</summary>
         public static void AddScene(string name, Action build) => scenes.Add((name, build));
 
@@ -62,6 +65,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frame++;
+            loaded = false;
             Time.Advance(FrameTime);
             foreach (MonoBehaviour mb in Behaviours().Where(mb => mb.awoken && !mb.started).ToList())
             {
@@ -101,6 +105,7 @@ namespace UnityEngine
             {
                 pendingScene = null;
                 Load(index);
+                loaded = true;
             }
         }
 
