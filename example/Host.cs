@@ -136,17 +136,15 @@ public static class Host
     /// </summary>
     private static void View(StringBuilder screen, Camera camera)
     {
-        Vector3 at = camera.transform.position;
-        float halfWidth = camera.orthographicSize * UnityEngine.Screen.width / UnityEngine.Screen.height;
-        screen.AppendLine("  camera at " + Place(at));
-        bool Rides(Transform t) => t != null && (t == camera.transform || Rides(t.parent));
+        screen.AppendLine("  camera at " + Place(camera.transform.position));
         foreach (GameObject go in Engine.Active())
         {
             Collider2D collider = go.GetComponent<Collider2D>();
             Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite;
-            if (Rides(go.transform) || (collider == null && go.GetComponent<Rigidbody2D>() == null && sprite == null)) continue;
-            float reach = (collider as BoxCollider2D)?.size.x / 2 ?? 0;
-            if (Math.Abs(go.transform.position.x - at.x) > halfWidth + reach) continue;
+            if (Engine.Root(go) == camera.gameObject || (collider == null && go.GetComponent<Rigidbody2D>() == null && sprite == null)) continue;
+            var reach = new Vector3((collider as BoxCollider2D)?.size.x / 2 ?? 0, 0);
+            if (camera.WorldToScreenPoint(go.transform.position + reach).x < 0
+                || camera.WorldToScreenPoint(go.transform.position - reach).x > UnityEngine.Screen.width) continue;
             screen.AppendLine("  " + go.name + (sprite != null ? " [" + sprite.name + "]" : "") + " at " + Place(go.transform.position));
         }
     }

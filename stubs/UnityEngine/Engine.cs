@@ -175,7 +175,7 @@ namespace UnityEngine
         private static IEnumerable<GameObject> Tree(GameObject go) =>
             new[] { go }.Concat(go.transform.Cast<Transform>().SelectMany(t => Tree(t.gameObject)));
 
-        internal static GameObject Root(GameObject go) => go.transform.parent == null ? go : Root(go.transform.parent.gameObject);
+        public static GameObject Root(GameObject go) => go.transform.parent == null ? go : Root(go.transform.parent.gameObject);
 
         internal static void Register(GameObject go)
         {
