@@ -74,7 +74,7 @@ public class AdsGameOver : MonoBehaviour
             {
                 timeText.text = timeads + string.Empty;
             }
-            else
+            else if (timeads == -1)
             {
                 Debug.Log("Time Reduce");
                 _NoButton();
@@ -91,6 +91,8 @@ public class AdsGameOver : MonoBehaviour
 
     public void _AdsButton()
     {
+        // The countdown holds while the ad runs.
+        ShowedAd = true;
         MelreNiaAds.Instance.ShowReward();
     }
 
@@ -129,6 +131,8 @@ public class AdsGameOver : MonoBehaviour
     void OnAdRewardTried3TimesFailedToLoadHandler(object sender, AdRewardTried3TimesFailedToLoad e) 
     {
         Debug.Log("OnAdRewardTried3TimesFailedToLoadHandler");
+        // No ad could be shown, so the countdown goes on.
+        ShowedAd = false;
     }
 
     void OnAdRewardFacebookFailedWithNofillHandler(object sender, AdRewardFacebookFailedWithNofill e) 

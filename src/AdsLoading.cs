@@ -105,7 +105,7 @@ public class AdsLoading : MonoBehaviour
             {
                 timeText.text = timeads + string.Empty;
             }
-            else
+            else if (timeads == -1)
             {
                 Debug.Log("Time Reduce");
                 _NoButton();
@@ -127,6 +127,8 @@ public class AdsLoading : MonoBehaviour
 
     public void _AdsButton()
     {
+		// The countdown holds while the ad runs.
+		ShowedAd = true;
 		MelreNiaAds.Instance.ShowReward();
     }
 
@@ -169,6 +171,8 @@ public class AdsLoading : MonoBehaviour
     void OnAdRewardTried3TimesFailedToLoadHandler(object sender, AdRewardTried3TimesFailedToLoad e)
     {
 		UnityEngine.Debug.Log("OnAdRewardTried3TimesFailedToLoadHandler");
+		// No ad could be shown, so the countdown goes on.
+		ShowedAd = false;
 
 	}
 

@@ -36,6 +36,17 @@ public class GameOverTests : Play
     }
 
     [Fact]
+    public void ATappedAdHoldsTheOfferUntilNo()
+    {
+        Challenge(1);
+        LoseTheLastLife();
+        Do("unityad ready", "unityad skipped", "tap Ads", "wait 6.5");
+        Assert.Equal("GameOver", Scene);
+        Do("tap No", "wait 1.5");
+        Assert.Equal("MainMenu", Scene);
+    }
+
+    [Fact]
     public void AChallengeAdReplaysTheStageOnceOnly()
     {
         Challenge(1);

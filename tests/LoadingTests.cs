@@ -47,7 +47,7 @@ public class LoadingTests : Play
     [InlineData("failed")]
     public void ASkippedOrFailedUnityAdGivesNothing(string result)
     {
-        Do("unityad ready", "unityad " + result, "tap Ads", "wait 1");
+        Do("unityad ready", "unityad " + result, "tap Ads", "wait 6.5");
         Assert.Equal(4, Storage.numLife);
         Assert.Equal("LoadingGame", Scene);
     }
@@ -58,6 +58,8 @@ public class LoadingTests : Play
         Do("network off", "unityad ready", "tap Ads");
         Assert.True(Logged("OnAdRewardTried3TimesFailedToLoadHandler"));
         Assert.Equal(4, Storage.numLife);
+        Do("wait 6.5");
+        Assert.Equal("Stage1", Scene);
     }
 
     [Fact]

@@ -51,6 +51,21 @@ public class StageTests : Play
         Reload(stage);
         Assert.Equal(placed, GameObject.FindGameObjectWithTag("Destiny Box").transform.position.x != 1000);
     }
+
+    [Theory]
+    [InlineData("Stage1")]
+    [InlineData("Stage2")]
+    [InlineData("Stage3")]
+    [InlineData("Stage4")]
+    [InlineData("Stage5")]
+    public void BackgroundsReusedInOnePassCountDownInARow(string stage)
+    {
+        Storage.currentMode = Mode.Classic;
+        Reload(stage);
+        Do("contact BGCollector \"Background 1\"", "contact BGCollector \"Background 2\"", "contact BGSpawner \"Background 4\"");
+        Assert.Equal(new[] { "distance70", "distance60" },
+            new[] { 1, 2 }.Select(i => GameObject.Find("Background " + i).transform.GetChild(0).GetComponent<SpriteRenderer>().sprite?.name));
+    }
 }
 
 public class Stage2Tests : Play
@@ -104,6 +119,13 @@ public class Stage3Tests : Play
         Assert.Equal(2, other.GetComponent<Rigidbody2D>().velocity.x, 3);
         Assert.Equal(("Untagged", 10), (first.tag, first.layer));
     }
+
+    [Fact]
+    public void AJumpHeldAfterLandingLiftsCharlieAndNotTheBall()
+    {
+        Do("contact Charlie \"First Ball(Clone)\"", "hold space 0.1", "contact Charlie \"First Ball(Clone)\"", "hold space 0.2");
+        Assert.Equal(0, Get<Rigidbody2D>("First Ball(Clone)").velocity.y);
+    }
 }
 
 public class Stage4Tests : Play
@@ -138,7 +160,8 @@ public class Stage4Tests : Play
         GameObject[] springs = GameObject.FindGameObjectsWithTag("Spring").OrderBy(s => s.transform.position.x).ToArray();
         Do($"contact SpringCollector \"{springs[0].name}\"");
         Assert.False(springs[0].activeSelf);
-        GameObject.Find("Main Camera").transform.position = new Vector3(springs[3].transform.position.x - 14, 0, -10);
+        // The last spring enters as the spawner's right edge meets its left edge.
+        GameObject.Find("Main Camera").transform.position = new Vector3(springs[3].transform.position.x - 15, 0, -10);
         Do($"contact SpringSpawner \"{springs[3].name}\"");
         Assert.Equal(springs[3].transform.position.x + 13, springs[0].transform.position.x);
         GameObject.Find("Destiny Box").transform.position = new Vector3(30, 0);

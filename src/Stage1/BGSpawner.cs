@@ -51,6 +51,8 @@ namespace Stage1
 					Vector3 tempVect = target.transform.position;
 					// Backgrounds must carry a BoxCollider2D for this cast.
 					float objLenght  = ((BoxCollider2D)target).size.x;
+					// Tiles reused in one pass count down in a row, one step per tile still to be placed.
+					int remaining = System.Array.FindAll(backgrounds, background => !background.activeInHierarchy).Length;
 
 					for (int i = 0; i < backgrounds.Length; i++) {
 
@@ -67,10 +69,11 @@ namespace Stage1
 							SpriteRenderer distanceSprite = distance.GetComponent<SpriteRenderer>();
 
 							int numberCollected = SingletonGameStorage.instance.numberBGCollected;
+							remaining--;
 
 							// Remaining distance in tens. With 10 total, 2 bypassed and 3
 							// collected, this gives 5, which loads sprite Distance/distance50.
-							float calculos = totalDistance - numberByPassDistance - numberCollected;
+							float calculos = totalDistance - numberByPassDistance - numberCollected + remaining;
 
 
 							if (gameMode == Mode.Classic) {

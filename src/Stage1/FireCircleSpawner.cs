@@ -143,9 +143,9 @@ namespace Stage1
         {
             if (target.tag == "Fire Circle" || target.tag == "Small Fire Circle")
             {
-                // Recycles only when this spawner is within 1 unit of the last placed circle's x.
+                // Recycles only when the circle entering is within 1 unit of the last placed circle's x.
                 int minSpawnDistance = 1;
-                if (Mathf.Abs(transform.position.x - lastCirclePositionX) < minSpawnDistance)
+                if (Mathf.Abs(target.transform.position.x - lastCirclePositionX) < minSpawnDistance)
                 {
                     Shuffle(fireCircles);
                     Vector3 tempPosition = target.transform.position;

@@ -50,6 +50,8 @@ namespace Stage2
                 {
                     Vector3 pos = target.transform.position;
                     float widthObject = ((BoxCollider2D)target).size.x;
+                    // Tiles reused in one pass count down in a row, one step per tile still to be placed.
+                    int remaining = System.Array.FindAll(backgrounds, background => !background.activeInHierarchy).Length;
 
                     //tìm ra game object bg inactive trong hệ thống
                     for (int i = 0; i < backgrounds.Length; i++)
@@ -64,9 +66,10 @@ namespace Stage2
                             GameObject distance = backgrounds[i].GetComponent<BGScaler>().distance;
                             SpriteRenderer spriteRenderer = distance.GetComponent<SpriteRenderer>();
                             int numberBGCollected = SingletonGameStorage.instance.numberBGCollected;
+                            remaining--;
                             // Worked example: with 5 collected, this gives 10 - 2 - 5 = 3, so it
                             // loads "distance30".
-                            float distanceToRender = totalDistance - numberByPassDistance - numberBGCollected;
+                            float distanceToRender = totalDistance - numberByPassDistance - numberBGCollected + remaining;
                             if (gameMode == Mode.Classic)
                             {
                                 string path = "distance" + (distanceToRender) + "0";

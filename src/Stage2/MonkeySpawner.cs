@@ -96,16 +96,16 @@ namespace Stage2
 
 
         /// <summary>
-        /// Respawning happens only when this trigger touches a brown monkey while it is within
-        /// delta of the last placed monkey. This keeps refills from running on every contact.
+        /// Respawning happens only when a brown monkey within delta of the last placed monkey
+        /// touches this trigger. This keeps refills from running on every contact.
         /// </summary>
         private void OnTriggerEnter2D(Collider2D target)
         {
             if (target.tag == "Brown Monkey")
             {
-                Debug.Log("Delta: " + Mathf.Abs(this.transform.position.x - lastCirclePositionX));
+                Debug.Log("Delta: " + Mathf.Abs(target.transform.position.x - lastCirclePositionX));
                 //vi tri cua object va vi tri cua circle
-                if (Mathf.Abs(this.transform.position.x - lastCirclePositionX) < delta)
+                if (Mathf.Abs(target.transform.position.x - lastCirclePositionX) < delta)
                 {
                     // Reshuffling changes which inactive monkeys are placed first, which varies
                     // the order of types.

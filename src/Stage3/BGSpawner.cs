@@ -57,6 +57,8 @@ namespace Stage3
                     // A cast that assumes every background uses a BoxCollider2D. The size is in
                     // local space, so it equals the width only at an x scale of 1.
                     float spriteWidth = ((BoxCollider2D)target).size.x;
+                    // Tiles reused in one pass count down in a row, one step per tile still to be placed.
+                    int remaining = System.Array.FindAll(backgrounds, background => !background.activeInHierarchy).Length;
                     for (int i = 0; i < backgrounds.Length; i++)
                     {
                         if (!backgrounds[i].activeInHierarchy)
@@ -68,10 +70,11 @@ namespace Stage3
                             GameObject distance = backgrounds[i].GetComponent<BGScaler>().distance;
                             SpriteRenderer sprRenderer = distance.GetComponent<SpriteRenderer>();
                             int collected = SingletonGameStorage.instance.numberBGCollected;
+                            remaining--;
                             // The remaining distance is 10 minus 2 already passed minus those
                             // collected. For example, with 5 collected it is 3, and the sprite
                             // loaded is "distance30".
-                            float currentDistance = totalDistance - numberByPassDistance - collected;
+                            float currentDistance = totalDistance - numberByPassDistance - collected + remaining;
                             if(gameMode == Mode.Classic)
                             {
                                 string spriteName = "distance" + currentDistance.ToString() + "0";

@@ -136,8 +136,8 @@ namespace Stage3
             if (target.tag == "Ball")
             {
                 int delta = 1;
-                // Refills only when the spawner is within 1 unit of the last placed ball's x.
-                if (Mathf.Abs(this.transform.position.x - lastBalPositionX) < delta)
+                // Refills only when the ball entering is within 1 unit of the last placed ball's x.
+                if (Mathf.Abs(target.transform.position.x - lastBalPositionX) < delta)
                 {
                     Shuffle(balls);
                     Vector3 temp = target.transform.position;

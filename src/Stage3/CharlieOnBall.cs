@@ -166,11 +166,8 @@ namespace Stage3
                 {
                     ballRigidBody2D.AddForce(new Vector2(-speed * 7, 0));
                 }
+                myBody.AddForce(new Vector2(x_axis, jumpForce));
             }
-            
-            // This runs even without a valid jump, but then x_axis stays 0 and it is only reached
-            // while onBall is true.
-            myBody.AddForce(new Vector2(x_axis, jumpForce));
         }
 
         private IEnumerator DelayEachJump(float time)

@@ -61,6 +61,8 @@ namespace Stage4
                     // value the tile was placed at.
                     Vector3 pos = target.transform.position;
                     float width = ((BoxCollider2D)target).size.x;
+                    // Tiles reused in one pass count down in a row, one step per tile still to be placed.
+                    int remaining = System.Array.FindAll(backgrounds, background => !background.activeInHierarchy).Length;
 
                     for (int i = 0; i < backgrounds.Length; i++)
                     {
@@ -78,9 +80,10 @@ namespace Stage4
                             GameObject distance = backgrounds[i].GetComponent<BGScaler>().distance;
                             SpriteRenderer sr = distance.GetComponent<SpriteRenderer>();
                             int numberBGCollected = SingletonGameStorage.instance.numberBGCollected;
+                            remaining--;
                             // Example: with 3 tiles collected, realDistance is 10 - 2 - 3 = 5 and
                             // the sign loads "Distance/distance50".
-                            float realDistance = totalDistance - numberByPassDistance - numberBGCollected;
+                            float realDistance = totalDistance - numberByPassDistance - numberBGCollected + remaining;
 
 
                             // Only Classic mode shows the countdown; other modes hide the sign.

@@ -90,9 +90,9 @@ namespace Stage4
 
                 int random = 1;
 
-                // Recycles only when this trigger is within 1 unit of the last placed spring, so
+                // Recycles only when the spring entering is within 1 unit of the last placed spring, so
                 // one batch is added per pass.
-                if ((Mathf.Abs((transform.position.x) - lastSpringPositionX)) < random)
+                if ((Mathf.Abs((target.transform.position.x) - lastSpringPositionX)) < random)
                 {
 
                     Shuffle(springs);

@@ -61,6 +61,8 @@ namespace Stage5
 
                     Vector3 pos = target.transform.position;
                     float width = ((BoxCollider2D)target).size.x;
+                    // Tiles reused in one pass count down in a row, one step per tile still to be placed.
+                    int remaining = System.Array.FindAll(backgrounds, background => !background.activeInHierarchy).Length;
 
 
                     for (int i = 0; i < backgrounds.Length; i++)
@@ -79,9 +81,10 @@ namespace Stage5
                             GameObject distance = backgrounds[i].GetComponent<BGScaler>().distance;
                             SpriteRenderer sr = distance.GetComponent<SpriteRenderer>();
                             int numberBGCollected = SingletonGameStorage.instance.numberBGCollected;
+                            remaining--;
 
         
-                            float realDistance = totalDistance - numberByPassDistance - numberBGCollected;
+                            float realDistance = totalDistance - numberByPassDistance - numberBGCollected + remaining;
 
 
 

@@ -85,8 +85,8 @@ namespace Stage5
                 int random = 1;
 
 
-                // Recycles only when this trigger is within 1 unit of the last drum.
-                if ((Mathf.Abs((transform.position.x) - lastDrumPositionX)) < random)
+                // Recycles only when the drum entering is within 1 unit of the last drum.
+                if ((Mathf.Abs((target.transform.position.x) - lastDrumPositionX)) < random)
                 {
 
                     Shuffle(drums);

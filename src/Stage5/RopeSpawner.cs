@@ -101,8 +101,8 @@ namespace Stage5
             if (target.tag == "Rope Container")
             {
                 float range = 1;
-                // Only spawns once this trigger is within 1 unit of the last placed rope.
-                if (Mathf.Abs(gameObject.transform.position.x - lastRopePositionX) < range)
+                // Only spawns once the container entering is within 1 unit of the last placed rope.
+                if (Mathf.Abs(target.transform.position.x - lastRopePositionX) < range)
                 {
                     Shuffle(ropes);
 
