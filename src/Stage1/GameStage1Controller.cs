@@ -165,9 +165,9 @@ namespace Stage1
         {
             if (SingletonGameStorage.instance != null)
             {
-                // Shows the icon for the new count minus one, matching InitLife; numLife 0 would
-                // index -1.
-                lifes[SingletonGameStorage.instance.numLife - 1].SetActive(true);
+                // Shows the icon for the new count minus two, the last of the numLife - 1 that
+                // InitLife shows; numLife 1 would index -1.
+                lifes[SingletonGameStorage.instance.numLife - 2].SetActive(true);
             }
         }
 

@@ -30,7 +30,7 @@ namespace Stage2
 
         Mode gameMode;
 
-        bool bonus;
+        int bonus;
         void Awake()
         {
             RenderDistances();
@@ -153,7 +153,7 @@ namespace Stage2
         {
             if (SingletonGameStorage.instance != null)
             {
-                lifes[SingletonGameStorage.instance.numLife - 1].SetActive(true);
+                lifes[SingletonGameStorage.instance.numLife - 2].SetActive(true);
             }
         }
 
@@ -212,13 +212,12 @@ namespace Stage2
             {
                 // A second monkey cleared within 0.5 s of the last one earns 3 extra points; each
                 // jump restarts the window.
-                if (bonus)
+                if (bonus > 0)
                 {
                     SingletonGameStorage.instance.score += 3;
                     audioBackground.PlayOneShot(bonusClip);
                 }
-                // Overlapping coroutines can end the window early: an older one sets bonus to
-                // false while a newer one is still running.
+                // bonus counts the overlapping windows still running.
                 StartCoroutine(DeplayForBonus(0.5f));
                 SingletonGameStorage.instance.score += 1;
                 ScoreTxt.text = string.Empty + SingletonGameStorage.instance.score;
@@ -227,9 +226,9 @@ namespace Stage2
 
         IEnumerator DeplayForBonus(float time)
         {
-            bonus = true;
+            bonus++;
             yield return new WaitForSeconds(time);
-            bonus = false;
+            bonus--;
         }
         void OnPlayerWin()
         {

@@ -151,8 +151,8 @@ namespace Stage3
         {
             if(SingletonGameStorage.instance != null)
             {
-                // The index numLife-1 assumes numLife was already raised and stays at 7 or less.
-                lifes[SingletonGameStorage.instance.numLife-1].SetActive(true);
+                // The index numLife-2 assumes numLife was already raised and stays at 8 or less.
+                lifes[SingletonGameStorage.instance.numLife-2].SetActive(true);
             }
         }
 

@@ -176,8 +176,9 @@ namespace Stage4
         {
             if (SingletonGameStorage.instance != null)
             {
-                // Turns on the icon at index numLife - 1, which must be within the lifes array.
-                lifes[SingletonGameStorage.instance.numLife - 1].SetActive(true);
+                // Turns on the icon at index numLife - 2, the last of the numLife - 1 that InitLife
+                // shows, which must be within the lifes array.
+                lifes[SingletonGameStorage.instance.numLife - 2].SetActive(true);
             }
         }
 

@@ -160,9 +160,9 @@ namespace Stage5
         {
             if (SingletonGameStorage.instance != null)
             {
-                // numLife is used as a 1-based index here, so it must already have been raised and
-                // must stay within lifes.Length.
-                lifes[SingletonGameStorage.instance.numLife-1].SetActive(true);
+                // numLife - 2 is the last of the numLife - 1 icons that InitLife shows, so numLife
+                // must already have been raised and must stay within lifes.Length + 1.
+                lifes[SingletonGameStorage.instance.numLife-2].SetActive(true);
             }
         }
 
