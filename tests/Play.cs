@@ -42,6 +42,10 @@ public abstract class Play : IDisposable
 
     protected static string TextOf(string name) => Get<Text>(name).text;
 
+    /// <summary>The sprite name of a background's distance marker.</summary>
+    protected static string Marker(int background) =>
+        GameObject.Find("Background " + background).transform.GetChild(0).GetComponent<SpriteRenderer>().sprite?.name;
+
     protected static bool Logged(string line) => Debug.lines.Contains(line);
 
     /// <summary>From the menu through the loading screen, without its ad, into Stage 1 in Classic.</summary>

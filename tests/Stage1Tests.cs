@@ -111,7 +111,6 @@ public class Stage1Tests : Play
     {
         Classic();
         Assert.Equal(2, GameObject.Find("Background 1").transform.localScale.y);
-        string Marker(int background) => GameObject.Find("Background " + background).transform.GetChild(0).GetComponent<SpriteRenderer>().sprite?.name;
         Assert.Equal(new[] { null, "distance100", "distance90", "distance80" }, new[] { Marker(1), Marker(2), Marker(3), Marker(4) });
         for (int i = 0; i < 8; i++)
         {

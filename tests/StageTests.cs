@@ -63,8 +63,7 @@ public class StageTests : Play
         Storage.currentMode = Mode.Classic;
         Reload(stage);
         Do("contact BGCollector \"Background 1\"", "contact BGCollector \"Background 2\"", "contact BGSpawner \"Background 4\"");
-        Assert.Equal(new[] { "distance70", "distance60" },
-            new[] { 1, 2 }.Select(i => GameObject.Find("Background " + i).transform.GetChild(0).GetComponent<SpriteRenderer>().sprite?.name));
+        Assert.Equal(new[] { "distance70", "distance60" }, new[] { Marker(1), Marker(2) });
     }
 }
 

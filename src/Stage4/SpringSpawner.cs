@@ -90,8 +90,8 @@ namespace Stage4
 
                 int random = 1;
 
-                // Recycles only when the spring entering is within 1 unit of the last placed spring, so
-                // one batch is added per pass.
+                // Recycles only when the spring entering is within 1 unit of the last placed
+                // spring, so one batch is added per pass.
                 if ((Mathf.Abs((target.transform.position.x) - lastSpringPositionX)) < random)
                 {
 
